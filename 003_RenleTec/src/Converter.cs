@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+using System;
+
+namespace RenleTec
+{
+    internal static class Converter
+    {
+        public static readonly JsonSerializerSettings Settings;
+    }
+}

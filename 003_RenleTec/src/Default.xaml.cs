@@ -1,0 +1,97 @@
+using System;
+
+using Newtonsoft.Json;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace RenleTec
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Default : ContentPage
+    {
+        private async void updateM(object sender, EventArgs e)
+        {
+            if (!(sender is Button button))
+            {
+                return;
+            }
+
+            button.BackgroundColor = Color.Red;
+            Button_Caution.Text = "Caution";
+            Button_Caution.BackgroundColor = Color.White;
+            Button_Alarm.Text = "Alarm";
+            Button_Alarm.BackgroundColor = Color.White;
+            Button_Information.Text = "Information";
+            Button_Information.BackgroundColor = Color.White;
+
+        }
+
+        private async void updateE(object sender, EventArgs e)
+        {
+            if (!(sender is Button button))
+            {
+                return;
+            }
+
+            button.BackgroundColor = Color.Red;
+            Button_Caution.Text = "Caution";
+            Button_Caution.BackgroundColor = Color.White;
+            Button_Alarm.Text = "Alarm";
+            Button_Alarm.BackgroundColor = Color.White;
+            Button_Information.Text = "Information";
+            Button_Information.BackgroundColor = Color.White;
+
+        }
+
+        private async void updateD(object sender, EventArgs e)
+        {
+            if (!(sender is Button button))
+            {
+                return;
+            }
+
+            button.BackgroundColor = Color.Red;
+            Button_Caution.Text = "Caution";
+            Button_Caution.BackgroundColor = Color.White;
+            Button_Alarm.Text = "Alarm";
+            Button_Alarm.BackgroundColor = Color.White;
+            Button_Information.Text = "Information";
+            Button_Information.BackgroundColor = Color.White;
+
+        }
+
+        private async void updateA(object sender, EventArgs e)
+        {
+            if (!(sender is Button button))
+            {
+                return;
+            }
+
+            button.BackgroundColor = Color.Red;
+            Button_Caution.Text = "Caution";
+            Button_Caution.BackgroundColor = Color.White;
+            Button_Alarm.Text = "Alarm";
+            Button_Alarm.BackgroundColor = Color.White;
+            Button_Information.Text = "Information";
+            Button_Information.BackgroundColor = Color.White;
+        }
+
+        private async void updateH(object sender, EventArgs e)
+        {
+            if (!(sender is Button button))
+            {
+                return;
+            }
+
+            button.BackgroundColor = Color.Red;
+            Button_Caution.Text = "Caution";
+            Button_Caution.BackgroundColor = Color.White;
+            Button_Alarm.Text = "Alarm";
+            Button_Alarm.BackgroundColor = Color.White;
+            Button_Information.Text = "Information";
+            Button_Information.BackgroundColor = Color.White;
+        }
+
+    }
+}
