@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace RenleTec
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Default : ContentPage
     {
         private async void updateM(object sender, EventArgs e)

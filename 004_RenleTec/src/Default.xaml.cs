@@ -6,13 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace RenleTec
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Default : ContentPage
     {
-        public Default()
-        {
-            InitializeComponent();
-        }
         /// <summary>
         /// The country handlers differ only in the device ID in the request path.
         /// </summary>
