@@ -99,7 +99,7 @@ namespace Xamarin.Forms.Platform.Android
         static IEnumerable<Element> Visible(Element element) =>
             element is VisualElement visual && !visual.IsVisible
                 ? Enumerable.Empty<Element>()
-                : new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Visible));
+                : new[] { element }.Concat(element.LogicalChildren.SelectMany(Visible));
 
         static void Show(Page page)
         {
