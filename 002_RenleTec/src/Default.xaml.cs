@@ -9,6 +9,8 @@ namespace RenleTec
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Default : ContentPage
     {
+        static readonly string TtnApiUrl = Environment.GetEnvironmentVariable("TTN_API_URL") ?? "https://api.thingsnetwork.org";
+
         public Default()
         {
             InitializeComponent();
@@ -45,7 +47,7 @@ namespace RenleTec
             string q;
             using (var client = new HttpClient())
             {
-                contentTask = client.GetStringAsync("https://api.thingsnetwork.org/api/v2/nodes/DCETest1/messages");
+                contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages");
                 q = (await contentTask);
             }
             var x = DeserializeString.FromJson(q);
@@ -60,7 +62,7 @@ namespace RenleTec
             string q;
             using (var client = new HttpClient())
             {
-                contentTask = client.GetStringAsync("https://api.thingsnetwork.org/api/v2/nodes/DCETest1/messages?count=15&offset=15");
+                contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages?count=15&offset=15");
                 q = (await contentTask);
             }
             var x = DeserializeString.FromJson(q);
@@ -75,7 +77,7 @@ namespace RenleTec
             string q;
             using (var client = new HttpClient())
             {
-                contentTask = client.GetStringAsync("https://api.thingsnetwork.org/api/v2/nodes/DCETest1/messages?count=15");
+                contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages?count=15");
                 q = (await contentTask);
             }
             var x = DeserializeString.FromJson(q);
@@ -91,7 +93,7 @@ namespace RenleTec
             string q;
             using (var client = new HttpClient())
             {
-                contentTask = client.GetStringAsync("https://api.thingsnetwork.org/api/v2/nodes/DCETest1/messages");
+                contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages");
                 q = (await contentTask);
             }
             var x = DeserializeString.FromJson(q);

@@ -8,6 +8,8 @@ namespace RenleTec
 {
     public partial class Default : ContentPage
     {
+        static readonly string SigfoxApiUrl = Environment.GetEnvironmentVariable("SIGFOX_API_URL") ?? "https://api.sigfox.com";
+
         /// <summary>
         /// The country handlers differ only in the device ID in the request path.
         /// </summary>
@@ -17,7 +19,7 @@ namespace RenleTec
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
             // With limit=1 only the newest message comes back. If the device has no messages,
             // Data[0] throws.
-            var response = await client.GetStringAsync("https://api.sigfox.com/v2/devices/36E3A2/messages?limit=1");
+            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E3A2/messages?limit=1");
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
@@ -34,7 +36,7 @@ namespace RenleTec
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
-            var response = await client.GetStringAsync("https://api.sigfox.com/v2/devices/36BD0D/messages?limit=1");
+            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36BD0D/messages?limit=1");
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
@@ -48,7 +50,7 @@ namespace RenleTec
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
-            var response = await client.GetStringAsync("https://api.sigfox.com/v2/devices/36E747/messages?limit=1");
+            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E747/messages?limit=1");
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
@@ -62,7 +64,7 @@ namespace RenleTec
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
-            var response = await client.GetStringAsync("https://api.sigfox.com/v2/devices/36E7EC/messages?limit=1");
+            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E7EC/messages?limit=1");
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
@@ -76,7 +78,7 @@ namespace RenleTec
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
-            var response = await client.GetStringAsync("https://api.sigfox.com/v2/devices/36E455/messages?limit=1");
+            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E455/messages?limit=1");
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
