@@ -24,10 +24,14 @@ static class Phone
     public static string Message(string device, long time, string data) =>
         $"{{\"device\":{{\"id\":\"{device}\"}},\"time\":{time},\"data\":\"{data}\"}}";
 
+    // What the phone showed in the last run.
+    public static StringWriter Screen;
+
     // Taps the buttons named, one a line of input, and gives the page as they left it.
     public static Default Run(params string[] taps)
     {
         Console.SetIn(new StringReader(string.Join("\n", taps)));
+        Console.SetOut(Screen = new StringWriter());
         Android.App.Activity.Main();
         return (Default)((NavigationPage)Application.Current.MainPage).CurrentPage;
     }

@@ -26,6 +26,12 @@ public class ReadoutTests
         }, Labels(Run("SK"), "lblCountry", "lblDeviceID", "lblTimeOfMeasuring", "lblTemperature", "lblHumidity",
             "lblIlluminance", "lblAirPressure", "lblBatteryVoltage", "lblBatteryCharge"));
         Assert.Equal(new[] { "Country: Slovakia", "Device ID: 36BD0D" }, Labels(Run("CZ"), "lblCountry", "lblDeviceID"));
+
+        Run("UA");
+        Assert.Contains("== Error ==\nThe device has sent no messages yet.\n[OK]", Screen.ToString());
+        Serve("not a message"); // the server fails
+        Run("HU");
+        Assert.Contains("== Error ==\nResponse status code does not indicate success: 500", Screen.ToString());
     }
 
     [Fact]
@@ -68,5 +74,11 @@ public class ReadoutTests
         Assert.Equal("message 17 | prev off, next off, return2 on", State("next", "prev", "serialize"));
         Assert.Equal("message 17 | prev hidden off, next hidden on, return2 hidden on",
             State("next", "prev", "serialize", "return2"));
+
+        Serve(Enumerable.Range(1, 13).Select(n => Message("DCETest1", n, "message " + n)).ToArray());
+        Assert.Equal(" | prev hidden off, next hidden on, return2 hidden on", State("next", "prev", "serialize", "return2"));
+        Serve("not a message"); // the server fails
+        Assert.Equal(" | prev off, next on, return2 hidden on", State("serialize"));
+        Assert.Contains("== Error ==\nResponse status code does not indicate success: 500", Screen.ToString());
     }
 }

@@ -48,10 +48,18 @@ namespace RenleTec
             using (var client = new HttpClient())
             {
                 contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages");
-                q = (await contentTask);
+                try
+                {
+                    q = (await contentTask);
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert("Error", ex.Message, "OK");
+                    return;
+                }
             }
             var x = DeserializeString.FromJson(q);
-            test3.Text = x.Data[13].Data;
+            test3.Text = x.Data.Count > 13 ? x.Data[13].Data : "";
             return2.IsVisible = true;
             next.IsEnabled = false;
         }
@@ -63,10 +71,18 @@ namespace RenleTec
             using (var client = new HttpClient())
             {
                 contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages?count=15&offset=15");
-                q = (await contentTask);
+                try
+                {
+                    q = (await contentTask);
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert("Error", ex.Message, "OK");
+                    return;
+                }
             }
             var x = DeserializeString.FromJson(q);
-            test3.Text = x.Data[0].Data;
+            test3.Text = x.Data.Count > 0 ? x.Data[0].Data : "";
             next.IsEnabled = true;
             prev.IsEnabled = false;
         }
@@ -78,10 +94,18 @@ namespace RenleTec
             using (var client = new HttpClient())
             {
                 contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages?count=15");
-                q = (await contentTask);
+                try
+                {
+                    q = (await contentTask);
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert("Error", ex.Message, "OK");
+                    return;
+                }
             }
             var x = DeserializeString.FromJson(q);
-            test3.Text = x.Data[13].Data;
+            test3.Text = x.Data.Count > 13 ? x.Data[13].Data : "";
             next.IsEnabled = false;
             prev.IsEnabled = true;
         }
@@ -94,10 +118,18 @@ namespace RenleTec
             using (var client = new HttpClient())
             {
                 contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages");
-                q = (await contentTask);
+                try
+                {
+                    q = (await contentTask);
+                }
+                catch (Exception ex)
+                {
+                    await DisplayAlert("Error", ex.Message, "OK");
+                    return;
+                }
             }
             var x = DeserializeString.FromJson(q);
-            test3.Text = x.Data[13].Data;
+            test3.Text = x.Data.Count > 13 ? x.Data[13].Data : "";
             next.IsEnabled = true;
             prev.IsEnabled = false;
 

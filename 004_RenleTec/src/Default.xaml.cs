@@ -17,10 +17,23 @@ namespace RenleTec
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
-            // With limit=1 only the newest message comes back. If the device has no messages,
-            // Data[0] throws.
-            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E3A2/messages?limit=1");
+            // With limit=1 only the newest message comes back, and none if the device has sent none yet.
+            string response;
+            try
+            {
+                response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E3A2/messages?limit=1");
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", ex.Message, "OK");
+                return;
+            }
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
+            if (dataFromSigfox.Data.Count == 0)
+            {
+                await DisplayAlert("Error", "The device has sent no messages yet.", "OK");
+                return;
+            }
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
             // Time is treated as milliseconds since the Unix epoch, and the division drops the
@@ -36,8 +49,22 @@ namespace RenleTec
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
-            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36BD0D/messages?limit=1");
+            string response;
+            try
+            {
+                response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36BD0D/messages?limit=1");
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", ex.Message, "OK");
+                return;
+            }
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
+            if (dataFromSigfox.Data.Count == 0)
+            {
+                await DisplayAlert("Error", "The device has sent no messages yet.", "OK");
+                return;
+            }
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
             long lastTimeOfPayload = dataFromSigfox.Data[0].Time / 1000;
@@ -50,8 +77,22 @@ namespace RenleTec
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
-            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E747/messages?limit=1");
+            string response;
+            try
+            {
+                response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E747/messages?limit=1");
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", ex.Message, "OK");
+                return;
+            }
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
+            if (dataFromSigfox.Data.Count == 0)
+            {
+                await DisplayAlert("Error", "The device has sent no messages yet.", "OK");
+                return;
+            }
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
             long lastTimeOfPayload = dataFromSigfox.Data[0].Time / 1000;
@@ -64,8 +105,22 @@ namespace RenleTec
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
-            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E7EC/messages?limit=1");
+            string response;
+            try
+            {
+                response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E7EC/messages?limit=1");
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", ex.Message, "OK");
+                return;
+            }
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
+            if (dataFromSigfox.Data.Count == 0)
+            {
+                await DisplayAlert("Error", "The device has sent no messages yet.", "OK");
+                return;
+            }
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
             long lastTimeOfPayload = dataFromSigfox.Data[0].Time / 1000;
@@ -78,8 +133,22 @@ namespace RenleTec
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
             client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
-            var response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E455/messages?limit=1");
+            string response;
+            try
+            {
+                response = await client.GetStringAsync(SigfoxApiUrl + "/v2/devices/36E455/messages?limit=1");
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", ex.Message, "OK");
+                return;
+            }
             DeserializeString dataFromSigfox = JsonConvert.DeserializeObject<DeserializeString>(response);
+            if (dataFromSigfox.Data.Count == 0)
+            {
+                await DisplayAlert("Error", "The device has sent no messages yet.", "OK");
+                return;
+            }
             
             string deviceID = dataFromSigfox.Data[0].Device.Id;
             long lastTimeOfPayload = dataFromSigfox.Data[0].Time / 1000;

@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Forms.Platform.Android, the Forms renderer on Android, which can't run
-// here: Forms.Init gives Forms a platform and a main thread; LoadApplication shows the page as
-// text and taps the buttons that standard input names, as a renderer does on a tap.
+// here: Forms.Init gives Forms a platform and a main thread; LoadApplication shows the page and
+// its alerts as text and taps the buttons that standard input names, as a renderer does on a tap.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -81,6 +81,17 @@ namespace Xamarin.Forms.Platform.Android
     {
         protected void LoadApplication(Application application)
         {
+            // A page shows its alerts once a renderer has enabled it: each alert as its title, message
+            // and buttons, closed with its cancel button.
+            foreach (var page in Visible(application.MainPage).OfType<Page>())
+            {
+                typeof(VisualElement).GetProperty("IsPlatformEnabled").SetValue(page, true);
+            }
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, alert) =>
+            {
+                Console.WriteLine($"== {alert.Title} ==\n{alert.Message}\n[{alert.Cancel}]\n");
+                alert.SetResult(false);
+            });
             Show(application.MainPage);
             for (string name; (name = Console.ReadLine()) != null;)
             {
@@ -94,6 +105,7 @@ namespace Xamarin.Forms.Platform.Android
                 Forms.MainThread.Run(((IButtonController)button).SendClicked);
                 Show(application.MainPage);
             }
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
         }
 
         static IEnumerable<Element> Visible(Element element) =>
