@@ -1,6 +1,5 @@
 using System;
 using System.Net.Http;
-using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -17,40 +16,38 @@ namespace RenleTec
             
             serialize.Clicked += (object sender, EventArgs e) =>
             {
-                text1();
+                ShowMessages();
             };
             
             prev.IsEnabled = false;
 
             next.Clicked += (object sender, EventArgs e) =>
             {
-                text3();
+                ShowNextPage();
             };
 
             prev.Clicked += (object sender, EventArgs e) =>
             {
-                text2();
+                ShowPreviousPage();
             };
 
             return2.Clicked += (object sender, EventArgs e) =>
             {
-                text4();
+                ReturnToMessages();
                 return2.IsVisible = false;
                 prev.IsVisible = false;
                 next.IsVisible = false;
             };
         }
 
-        private async void text1()
+        private async void ShowMessages()
         {
-            Task<string> contentTask;
-            string q;
+            string json;
             using (var client = new HttpClient())
             {
-                contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages");
                 try
                 {
-                    q = (await contentTask);
+                    json = await client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages");
                 }
                 catch (Exception ex)
                 {
@@ -58,22 +55,20 @@ namespace RenleTec
                     return;
                 }
             }
-            var x = DeserializeString.FromJson(q);
-            test3.Text = x.Data.Count > 13 ? x.Data[13].Data : "";
+            var messages = DeserializeString.FromJson(json);
+            test3.Text = messages.Data.Count > 13 ? messages.Data[13].Data : "";
             return2.IsVisible = true;
             next.IsEnabled = false;
         }
 
-        private async void text2()
+        private async void ShowPreviousPage()
         {
-            Task<string> contentTask;
-            string q;
+            string json;
             using (var client = new HttpClient())
             {
-                contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages?count=15&offset=15");
                 try
                 {
-                    q = (await contentTask);
+                    json = await client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages?count=15&offset=15");
                 }
                 catch (Exception ex)
                 {
@@ -81,22 +76,20 @@ namespace RenleTec
                     return;
                 }
             }
-            var x = DeserializeString.FromJson(q);
-            test3.Text = x.Data.Count > 0 ? x.Data[0].Data : "";
+            var messages = DeserializeString.FromJson(json);
+            test3.Text = messages.Data.Count > 0 ? messages.Data[0].Data : "";
             next.IsEnabled = true;
             prev.IsEnabled = false;
         }
 
-        private async void text3()
+        private async void ShowNextPage()
         {
-            Task<string> contentTask;
-            string q;
+            string json;
             using (var client = new HttpClient())
             {
-                contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages?count=15");
                 try
                 {
-                    q = (await contentTask);
+                    json = await client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages?count=15");
                 }
                 catch (Exception ex)
                 {
@@ -104,23 +97,21 @@ namespace RenleTec
                     return;
                 }
             }
-            var x = DeserializeString.FromJson(q);
-            test3.Text = x.Data.Count > 13 ? x.Data[13].Data : "";
+            var messages = DeserializeString.FromJson(json);
+            test3.Text = messages.Data.Count > 13 ? messages.Data[13].Data : "";
             next.IsEnabled = false;
             prev.IsEnabled = true;
         }
 
-        private async void text4()
+        private async void ReturnToMessages()
         {
 
-            Task<string> contentTask;
-            string q;
+            string json;
             using (var client = new HttpClient())
             {
-                contentTask = client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages");
                 try
                 {
-                    q = (await contentTask);
+                    json = await client.GetStringAsync(TtnApiUrl + "/api/v2/nodes/DCETest1/messages");
                 }
                 catch (Exception ex)
                 {
@@ -128,8 +119,8 @@ namespace RenleTec
                     return;
                 }
             }
-            var x = DeserializeString.FromJson(q);
-            test3.Text = x.Data.Count > 13 ? x.Data[13].Data : "";
+            var messages = DeserializeString.FromJson(json);
+            test3.Text = messages.Data.Count > 13 ? messages.Data[13].Data : "";
             next.IsEnabled = true;
             prev.IsEnabled = false;
 
