@@ -1,6 +1,4 @@
-using System.Net.Http;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace RenleTec
 {

@@ -1,15 +1,11 @@
 using System;
-
-using Newtonsoft.Json;
-
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace RenleTec
 {
     public partial class Default : ContentPage
     {
-        private async void updateM(object sender, EventArgs e)
+        private void updateM(object sender, EventArgs e)
         {
             if (!(sender is Button button))
             {
@@ -26,7 +22,7 @@ namespace RenleTec
 
         }
 
-        private async void updateE(object sender, EventArgs e)
+        private void updateE(object sender, EventArgs e)
         {
             if (!(sender is Button button))
             {
@@ -43,7 +39,7 @@ namespace RenleTec
 
         }
 
-        private async void updateD(object sender, EventArgs e)
+        private void updateD(object sender, EventArgs e)
         {
             if (!(sender is Button button))
             {
@@ -60,7 +56,7 @@ namespace RenleTec
 
         }
 
-        private async void updateA(object sender, EventArgs e)
+        private void updateA(object sender, EventArgs e)
         {
             if (!(sender is Button button))
             {
@@ -76,7 +72,7 @@ namespace RenleTec
             Button_Information.BackgroundColor = Color.White;
         }
 
-        private async void updateH(object sender, EventArgs e)
+        private void updateH(object sender, EventArgs e)
         {
             if (!(sender is Button button))
             {

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System;
 using System.Globalization;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace RenleTec
 {

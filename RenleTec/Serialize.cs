@@ -1,6 +1,5 @@
 namespace RenleTec
 {
-    using System;
     using Newtonsoft.Json;
     
     public static class Serialize
