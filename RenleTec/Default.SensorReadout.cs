@@ -15,7 +15,7 @@ namespace RenleTec
         private async void btnSK_Clicked(object sender, EventArgs e)
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
-            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
+            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second password
             // With limit=1 only the newest message comes back, and none if the device has sent none yet.
             string response;
             try
@@ -47,7 +47,7 @@ namespace RenleTec
         private async void btnCZ_Clicked(object sender, EventArgs e)
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
-            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
+            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second password
             string response;
             try
             {
@@ -75,7 +75,7 @@ namespace RenleTec
         private async void btnPL_Clicked(object sender, EventArgs e)
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
-            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
+            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second password
             string response;
             try
             {
@@ -103,7 +103,7 @@ namespace RenleTec
         private async void btnUA_Clicked(object sender, EventArgs e)
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
-            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
+            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second password
             string response;
             try
             {
@@ -131,7 +131,7 @@ namespace RenleTec
         private async void btnHU_Clicked(object sender, EventArgs e)
         {
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
-            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second passsword
+            client.DefaultRequestHeaders.Add("Authorization", "Basic <SIGFOX_API_CREDENTIALS>"); // first userID and second password
             string response;
             try
             {
@@ -162,7 +162,7 @@ namespace RenleTec
             // for day or night, then temperature, humidity, illuminance, pressure, voltage, charge
             // and three count bytes. Substring throws ArgumentOutOfRangeException if the string is
             // shorter than 24 characters.
-            String world = data.Substring(0, 1);
+            String country = data.Substring(0, 1);
             String itWasDayOrNight = data.Substring(1, 1);
             String temperature = data.Substring(2, 2);
             String humidity = data.Substring(4, 2);
@@ -176,7 +176,7 @@ namespace RenleTec
 
             // NumberStyles.HexNumber allows no sign, so every parsed field is zero or positive.
             // Any non-hex character throws FormatException.
-            int iWorld = int.Parse(world, NumberStyles.HexNumber);
+            int iCountry = int.Parse(country, NumberStyles.HexNumber);
             int iItWasDayOrNight = int.Parse(itWasDayOrNight, NumberStyles.HexNumber);
             int iTemperature = int.Parse(temperature, NumberStyles.HexNumber);
             int iHumidity = int.Parse(humidity, NumberStyles.HexNumber);
@@ -188,23 +188,23 @@ namespace RenleTec
             lblCountry.Text = "Country: ";
             // The country comes from the payload, not from the button that was tapped. A value
             // outside 0 to 4 leaves the label as just "Country: ".
-            if (iWorld == 0)
+            if (iCountry == 0)
             {
                 lblCountry.Text += "Slovakia";
             }
-            else if (iWorld == 1)
+            else if (iCountry == 1)
             {
                 lblCountry.Text += "Ukraine";
             }
-            else if (iWorld == 2)
+            else if (iCountry == 2)
             {
                 lblCountry.Text += "Poland";
             }
-            else if (iWorld == 3)
+            else if (iCountry == 3)
             {
                 lblCountry.Text += "Czech republic";
             }
-            else if (iWorld == 4)
+            else if (iCountry == 4)
             {
                 lblCountry.Text += "Hungary";
             }
